@@ -31,6 +31,7 @@ public class GIFT : MonoBehaviour {
 		if(Profile.instance.getTimeForBonus()<=0){
 			Caunter.SetActive(false);
 			GUFT.sprite = questigift[1];
+			giftbutt.onClick.RemoveAllListeners();
 			giftbutt.onClick.AddListener(() => Gift ());
 		}
 	

@@ -5,13 +5,13 @@ public class MusicPlayer : MonoBehaviour {
 	public AudioClip[] muuusics;
 
 	/// <summary>
-	/// Previews a track for 5 seconds while the background music is paused. A second call within 5
-	/// seconds schedules a second StopMusic.
+	/// Previews a track for 5 seconds while the background music is paused.
 	/// </summary>
 	public void PlayMusic(int id){
 		Music.instance.Pause ();
 		GetComponent<AudioSource> ().clip = muuusics [id];
 		GetComponent<AudioSource> ().Play ();
+		CancelInvoke ("StopMusic");
 		Invoke ("StopMusic", 5);
 	}
 

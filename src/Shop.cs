@@ -94,8 +94,7 @@ public class Shop : MonoBehaviour {
 
 	/// <summary>
 	/// Hides the other panels, gives the tab buttons sprites for the current theme and moves frame
-	/// [0] onto the selected item. An unknown string does nothing, and the Theme case does not
-	/// preselect an item.
+	/// [0] onto the selected item. An unknown string does nothing.
 	/// </summary>
 	public void ChooseShops(string whichone){
 		//окно магазина, при переключении отключаем лишние, потом новую ткнуть с кнопки
@@ -118,6 +117,7 @@ public class Shop : MonoBehaviour {
 			musButt.sprite = UnActive[theme()];
 			themeButt.sprite = Active[theme()];
 			themes_field[0].transform.position = themes[CheckTheme()].transform.position;
+			ChooseTheme(CheckTheme());
 			break;
 		case "Music":
 			Characters.SetActive(false);
