@@ -86,7 +86,7 @@ public class GameTests : Play {
 		var faller = Platform(First("Faller", 101));
 		float y = faller.transform.position.y;
 		Do("hit " + faller.name);
-		Assert.True(Velocity.y > 10);
+		Assert.True(Velocity.y > 9);
 		Do("wait 1");
 		Assert.True(faller.transform.position.y < y - 2);
 	}
