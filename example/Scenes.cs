@@ -149,6 +149,7 @@ public static class Scenes {
 		g.skine = Sprites("skin", 32);
 		g.theme = Sprites("theme", 6);
 		g.questigift = new[] { new Sprite("gift waiting"), new Sprite("gift ready"), new Sprite("10 coins") };
+		g.GUFT.sprite = g.questigift[0];
 		g.Reward = Make("Reward", prefabs);
 	}
 
