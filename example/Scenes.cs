@@ -49,7 +49,8 @@ public static class Scenes {
 		return go;
 	}
 
-	static GameObject Camera(float y) {
+	// What each scene starts with: the main camera at that height, and the analytics object.
+	static GameObject CameraAndAnalytics(float y) {
 		var cam = Make("Main Camera");
 		cam.AddComponent<Camera>();
 		cam.transform.position = new Vector3(0, y, -10);
@@ -71,7 +72,7 @@ public static class Scenes {
 	}
 
 	static void Menu() {
-		Camera(0);
+		CameraAndAnalytics(0);
 		var prefabs = Make("Prefabs", null, false);
 		var ui = Make("Canvas");
 		Themed(Make("Background", ui), "menu background", true);
@@ -183,7 +184,7 @@ public static class Scenes {
 	}
 
 	static void Game() {
-		var cam = Camera(5);
+		var cam = CameraAndAnalytics(5);
 		var prefabs = Make("Prefabs", null, false);
 		var player = Make("Player");
 		player.transform.position = new Vector3(0, 1, 0);

@@ -50,9 +50,9 @@ namespace UnityEngine {
 	public class Rigidbody2D : Component {
 		public Vector2 velocity;
 		public RigidbodyConstraints2D constraints;
-		float angularVelocity;
 		public void AddForce(Vector2 force, ForceMode2D mode) => velocity = velocity + force;
-		public void AddTorque(float torque, ForceMode2D mode) => angularVelocity += torque;
+		// Rotation is not simulated.
+		public void AddTorque(float torque, ForceMode2D mode) { }
 		internal void Step(float dt) {
 			velocity.y -= 9.81f * dt;
 			transform.position = transform.position + new Vector3(velocity.x * dt, velocity.y * dt, 0);
