@@ -166,6 +166,7 @@ public class GIFT : MonoBehaviour {
 		GUFT.sprite = questigift[0];
 		Caunter.SetActive(true);
 		Profile.instance.SetTimeForBonus(14400);
+		giftbutt.onClick.RemoveAllListeners();
 		CheckInternet();
 	}
 	int Randomizer(){

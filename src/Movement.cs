@@ -134,11 +134,11 @@ public class Movement : MonoBehaviour {
 	/// </summary>
 	void LateUpdate () {
 		if (Profile.instance.getTypeInput() == 0) {
-			if (Input.GetTouch (0).position.x > halfscreen) {
+			if (Input.touchCount > 0 && Input.GetTouch (0).position.x > halfscreen) {
 				itsmybody.velocity = itsmybody.velocity + new Vector2 (15f * Time.deltaTime, 0);
 			}
 			
-			if (Input.GetTouch (0).position.x < halfscreen) {
+			if (Input.touchCount > 0 && Input.GetTouch (0).position.x < halfscreen) {
 				itsmybody.velocity = itsmybody.velocity - new Vector2 (15f * Time.deltaTime, 0);
 			}
 		} else {

@@ -328,6 +328,7 @@ public class Shop : MonoBehaviour {
 			Menu.instance.shops.sprite = Menu.instance.activ_shop[theme()];
 			changeplayaspprites ();
 			changemusicsprite ();
+			ChooseShops ("Theme");
 			themes_field [1].SetActive (false);
 			themes_field [0].transform.position = themes [CheckTheme()].transform.position;
 

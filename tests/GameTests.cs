@@ -102,6 +102,9 @@ public class GameTests : Play {
 		Do("hit Particl(Clone)");
 		Assert.Equal(21 - 1 / 60f * 9.81f, Velocity.y, 2);
 		Assert.Contains("WOW!", Cool);
+		Player.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -1);
+		Do("wait 0.05");
+		Assert.Equal(RigidbodyConstraints2D.FreezeRotation, Player.GetComponent<Rigidbody2D>().constraints);
 	}
 
 	[Fact]

@@ -135,6 +135,8 @@ public class MenuTests : Play {
 		Do("wait 1.6", "press GiftButton");
 		Assert.Equal("gift waiting", Sprite("Prize"));
 		Assert.Equal(14400, Saved.getTimeForBonus(), 0);
+		Do("wait 1", "press GiftButton");
+		Assert.Equal(14399, Saved.getTimeForBonus(), 0);
 
 		Do("call Menu.ShowGift", "net on", "call Menu.ShowGift");
 		Assert.True(Shown("SkipByAd"));

@@ -86,6 +86,7 @@ namespace UnityEngine {
 	public static class Input {
 		public static Touch? finger;
 		public static Vector3 acceleration;
+		public static int touchCount => finger == null ? 0 : 1;
 		public static Touch GetTouch(int index) {
 			if (index != 0 || finger == null) throw new ArgumentException("Index out of bounds.");
 			return finger.Value;
