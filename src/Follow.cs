@@ -13,7 +13,7 @@ public class Follow : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		if(target.transform.position.y>transform.position.y){folow = new Vector3(0,target.position.y,-10); transform.position = Vector3.SmoothDamp(transform.position, folow, ref vel, (0));}
+		if(target.position.y>transform.position.y){folow = new Vector3(0,target.position.y,-10); transform.position = Vector3.SmoothDamp(transform.position, folow, ref vel, (0));}
 		if(move){transform.position += new Vector3(0,upspeed*Time.deltaTime, 0);}
 	}
 }

@@ -84,8 +84,7 @@ public class GIFT : MonoBehaviour {
 		}
 	}
 	public void Mda(){
-		Interface[] intercount  = transform.GetComponentsInChildren<Interface>();
-		foreach (Interface item in intercount) {
+		foreach (Interface item in transform.GetComponentsInChildren<Interface>()) {
 			item.ChangeInterface();
 		}
 	}
@@ -94,7 +93,7 @@ public class GIFT : MonoBehaviour {
 	public void Skip()
 	{
 		Profile.instance.SetTimeForBonus(0); 
-		GameObject web = Instantiate(Reward) as GameObject;
+		Instantiate(Reward);
 		ChangeState(false);
 	}
 	public void Gift(){
@@ -106,20 +105,16 @@ public class GIFT : MonoBehaviour {
 			switch(rand)
 			{
 			case 0:
-				int z = skins[Random.Range (0, skins.Count)];
-				
-				tempId = z;
-				Profile.instance.setPlaya(z , 1);
+				tempId = skins[Random.Range (0, skins.Count)];
+				Profile.instance.setPlaya(tempId , 1);
 				break;
 			case 1:
-				int x = themes[Random.Range (0, themes.Count)];
-				tempId = x;
-				Profile.instance.setThemes(x,1);
+				tempId = themes[Random.Range (0, themes.Count)];
+				Profile.instance.setThemes(tempId,1);
 				break;
 			case 2:
-				int c = music[Random.Range (0, music.Count)];
-				tempId = c;
-				Profile.instance.setMusics(c,1);
+				tempId = music[Random.Range (0, music.Count)];
+				Profile.instance.setMusics(tempId,1);
 				break;
 			case 3:
 				Menu.instance.AddCoin(10);

@@ -55,8 +55,7 @@ public class GameInterface : MonoBehaviour {
 		playa = FindObjectOfType<Movement>();
 	}
 	public void ChageInterfaces(){
-		Interface[] intercount  = FindObjectsOfType<Interface>();
-		foreach (Interface item in intercount) {
+		foreach (Interface item in FindObjectsOfType<Interface>()) {
 			item.ChangeInterface();
 		}
 	}
@@ -145,7 +144,7 @@ public class GameInterface : MonoBehaviour {
 		}
 	}
 	public void YOUCOOL(string whocool){
-		GameObject text = Instantiate(textcool) as GameObject;
+		GameObject text = Instantiate(textcool);
 		text.transform.SetParent(transform);
 		text.transform.localPosition = new Vector3(-5,3,10);
 		text.GetComponent<SUPATEXT>().WHATTEXT = whocool;
@@ -163,7 +162,7 @@ public class GameInterface : MonoBehaviour {
 		for(int i = 0; i < 6; i++)
 		{
 			if(Profile.instance.getTheme(i)==2){
-				ress =i;;
+				ress =i;
 			}
 		}
 		return ress;

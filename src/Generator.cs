@@ -74,22 +74,22 @@ public class Generator : MonoBehaviour {
 			int vibor = Random.Range(0, 100);
 			if(vibor>50){pos = pos_right - 3.5f;}
 			else{pos = pos_left + 3.5f;}
-			GameObject coine = Instantiate(coin) as GameObject;
+			GameObject coine = Instantiate(coin);
 			coine.transform.position = new Vector3(pos,ypos,0);
 		}
 	}
 	void AddWall(int count){										// Добавление стен
 		for(int i = 0; i < count;i++)
 		{
-			GameObject wallLEFT = Instantiate(wall_left) as GameObject;
-			GameObject wallRIGHT = Instantiate (wall_right) as GameObject;
+			GameObject wallLEFT = Instantiate(wall_left);
+			GameObject wallRIGHT = Instantiate (wall_right);
 
 			wallLEFT.transform.position = new Vector3(-0.4f,currentwall_height, 0);
 			wallRIGHT.transform.position = new Vector3(0.4f,currentwall_height, 0);
 
 			if(i==0){
-				pos_left = wallLEFT.transform.GetChild(0).transform.position.x;
-				pos_right = wallRIGHT.transform.GetChild(0).transform.position.x;
+				pos_left = wallLEFT.transform.GetChild(0).position.x;
+				pos_right = wallRIGHT.transform.GetChild(0).position.x;
 			}
 			currentwall_height+=10.2f;
 		}
@@ -106,7 +106,7 @@ public class Generator : MonoBehaviour {
 			AnimationCurve ourCurve = curves[Random.Range(0, curves.Length)];
 			for(int j = 0; j<count1;j++)
 			{
-				GameObject a_particle = Instantiate(particl) as GameObject;
+				GameObject a_particle = Instantiate(particl);
 				a_particle.transform.position = start_pos;
 				a_particle.transform.position += new Vector3(ourCurve.Evaluate(0.1f*j) , 0.5f*j,0);
 			}
@@ -117,23 +117,23 @@ public class Generator : MonoBehaviour {
 		{
 			if(currentheight == 0)
 			{
-				GameObject plat = Instantiate(Platforms[0]) as GameObject;
+				GameObject plat = Instantiate(Platforms[0]);
 				plat.GetComponent<Platforms>().size = 9;
-				plat.transform.position = new Vector3(0,(float)(currentheight),0);
+				plat.transform.position = new Vector3(0,currentheight,0);
 				plat.name = currentplat.ToString();
 				currentheight+=3;
 				currentplat++;
 			}
-			float pos = Random.Range(pos_left + (float)(currentsize)/2.2f, pos_right -(float)(currentsize)/2.2f);
+			float pos = Random.Range(pos_left + currentsize/2.2f, pos_right -currentsize/2.2f);
 			
 			int key = 0;
 			if(size<=3){key = Random.Range(0, Platforms.Length);}
 			else if(size<=5){key = presets2[Random.Range(0,presets2.Length)];}
 			else if(size<=7){key = presets1[Random.Range(0,presets1.Length)];}
 			
-			GameObject platty = Instantiate(Platforms[key]) as GameObject;
+			GameObject platty = Instantiate(Platforms[key]);
 			platty.GetComponent<Platforms>().size = currentsize;
-			platty.transform.position = new Vector3(pos, (float)(currentheight),0);
+			platty.transform.position = new Vector3(pos, currentheight,0);
 			
 			platty.name = currentplat.ToString();
 			

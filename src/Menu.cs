@@ -62,12 +62,11 @@ public class Menu : MonoBehaviour {
 			Profile.instance.setMusics(0,2);
 			Profile.instance.setFirstStart(1);
 		} else ChageInterfaces();
-		GameObject ass = GameObject.Find("Musics(Clone)");
-		if(ass==null)
+		if(GameObject.Find("Musics(Clone)")==null)
 		{
-		GameObject music = Instantiate(Musicalit) as GameObject;
-		GameObject sounds = Instantiate(Sound) as GameObject;
-		GameObject time = Instantiate(timaaa) as GameObject;
+		Instantiate(Musicalit);
+		Instantiate(Sound);
+		Instantiate(timaaa);
 		}
 		Invoke("ChooseMuslo",0.001f);
 		Time.timeScale = 1; // Включает Авто - старт врерМени.
@@ -153,8 +152,7 @@ public class Menu : MonoBehaviour {
 		else {virals.sprite = normal_viral;viral.SetActive(false); Bestscore.gameObject.SetActive(true);}
 	}
 	public void ChageInterfaces(){
-		Interface[] intercount  = FindObjectsOfType<Interface>();
-		foreach (Interface item in intercount) {
+		foreach (Interface item in FindObjectsOfType<Interface>()) {
 			item.ChangeInterface();
 		}
 	}

@@ -59,7 +59,7 @@ public class Movement : MonoBehaviour {
 				if (coll.gameObject.name == "Faller") {
 					Sounds.instance.Play ("jump");
 					UPWARD (strongjump);
-					coll.gameObject.transform.parent.transform.parent.gameObject.GetComponent<Platforms> ().FallingDown ();
+					coll.gameObject.transform.parent.parent.gameObject.GetComponent<Platforms> ().FallingDown ();
 				}
 				if (coll.gameObject.name == "Jumper") {
 					Sounds.instance.Play ("jump");
@@ -68,7 +68,7 @@ public class Movement : MonoBehaviour {
 
 				// The root's name must parse as an int, because it becomes the id given to
 				// ChangeCounter. int.Parse throws on any other name.
-				int id_in_game_interface = int.Parse (coll.gameObject.transform.parent.transform.parent.gameObject.name);
+				int id_in_game_interface = int.Parse (coll.gameObject.transform.parent.parent.gameObject.name);
 				GameInterface.instance.ChangeCounter (id_in_game_interface);
 
 			}

@@ -29,7 +29,7 @@ public class Platforms : MonoBehaviour {
 	/// and every call starts another loop.
 	/// </summary>
 	void OnBecameVisible(){
-		if ((transform.GetChild (0).transform.GetChild (0).name) == "Moveble") {
+		if (transform.GetChild (0).GetChild (0).name == "Moveble") {
 			right = Vector3.zero;
 			right.y = transform.position.y;
 			right.x = GameObject.Find("Main Camera").GetComponent<Generator>().pos_right - size / 2.5f;

@@ -49,31 +49,19 @@ public class Shop : MonoBehaviour {
 	}
 
 	void changethemesprite(){
-		Interface[] vsi;
-		
-		vsi = Themes.GetComponentsInChildren<Interface> ();
-		
-		foreach (Interface item in vsi) {
+		foreach (Interface item in Themes.GetComponentsInChildren<Interface> ()) {
 			item.ChangeInterface();
 		}
 	}
 
 	void changeplayaspprites(){
-		Interface[] vsi;
-
-		vsi = Characters.GetComponentsInChildren<Interface> ();
-
-		foreach (Interface item in vsi) {
+		foreach (Interface item in Characters.GetComponentsInChildren<Interface> ()) {
 			item.ChangeInterface();
 		}
 	}
 
 	void changemusicsprite(){
-		Interface[] vsi;
-		
-		vsi = Musics.GetComponentsInChildren<Interface> ();
-		
-		foreach (Interface item in vsi) {
+		foreach (Interface item in Musics.GetComponentsInChildren<Interface> ()) {
 			item.ChangeInterface();
 		}
 	}

@@ -20,10 +20,7 @@ public class Sounds : MonoBehaviour {
 	public void Play(string name_s){
 		attached.clip = Resources.Load ("Sound/" + name_s, typeof(AudioClip)) as AudioClip;
 
-		GameObject pref_twin;
-		GameObject pref = gameObject;
-		
-		pref_twin = Instantiate (pref);
+		GameObject pref_twin = Instantiate (gameObject);
 		pref_twin.GetComponent<AudioSource> ().Play ();
 		
 		Destroy (pref_twin, attached.clip.length);
