@@ -66,13 +66,13 @@ public class GIFT : MonoBehaviour {
 		music = new List<int>();
 		for(int i = 0; i<32;i++)
 		{
-			if(Profile.instance.getPlya(i)==0){
+			if(Profile.instance.getSkin(i)==0){
 				skins.Add(i);
 			}
 		}
 		for(int i = 0; i<6;i++)
 		{
-			if(Profile.instance.getMusisc(i)==0){
+			if(Profile.instance.getMusics(i)==0){
 				music.Add(i);
 			}
 		}
@@ -106,7 +106,7 @@ public class GIFT : MonoBehaviour {
 			{
 			case 0:
 				tempId = skins[Random.Range (0, skins.Count)];
-				Profile.instance.setPlaya(tempId , 1);
+				Profile.instance.setSkin(tempId , 1);
 				break;
 			case 1:
 				tempId = themes[Random.Range (0, themes.Count)];

@@ -46,7 +46,7 @@ public class Menu : MonoBehaviour {
 	}
 	void ChooseMuslo(){
 		for (int i = 0; i<6; i++) {
-			if(Profile.instance.getMusisc(i) == 2) ourmuslo = i;
+			if(Profile.instance.getMusics(i) == 2) ourmuslo = i;
 		}
 		Music.instance.ChangeMusic(ourmuslo);
 	}
@@ -57,7 +57,7 @@ public class Menu : MonoBehaviour {
 
 		if(Profile.instance.getFirstStart()==0) // Пробуждение
 		{
-			Profile.instance.setPlaya(0,2);
+			Profile.instance.setSkin(0,2);
 			Profile.instance.setThemes(0,2);
 			Profile.instance.setMusics(0,2);
 			Profile.instance.setFirstStart(1);

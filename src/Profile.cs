@@ -55,12 +55,12 @@ public class Profile {
 	/// 1 as owned and 2 as selected. The appended digits keep these keys apart from the bare "type"
 	/// input-mode key.
 	/// </summary>
-	public void setPlaya(int id, int value){
+	public void setSkin(int id, int value){
 		PlayerPrefs.SetInt("type" + id, value);
 		save();
 	}
 
-	public int getPlya(int id){
+	public int getSkin(int id){
 		if (!PlayerPrefs.HasKey ("type" + id)) {
 			PlayerPrefs.SetInt("type" + id,0);
 			save();
@@ -97,7 +97,7 @@ public class Profile {
 
 
 
-	public int getMusisc(int id){
+	public int getMusics(int id){
 		if (!PlayerPrefs.HasKey ("music_t" + id)) {
 			PlayerPrefs.SetInt("music_t" + id,0);
 			save();

@@ -139,7 +139,7 @@ public class Shop : MonoBehaviour {
 	int CheckMusic(){
 		int result = 0;
 		for (int i = 0; i < 6; i++) {
-			if(Profile.instance.getMusisc(i) == 2){
+			if(Profile.instance.getMusics(i) == 2){
 				result = i;
 				return result;
 			}		
@@ -150,7 +150,7 @@ public class Shop : MonoBehaviour {
 	int CheckChar(){
 		int result = 0;
 		for (int i = 0; i < 32; i++) {
-			if(Profile.instance.getPlya(i) == 2){
+			if(Profile.instance.getSkin(i) == 2){
 				result = i;
 				return result;
 			}		
@@ -164,15 +164,15 @@ public class Shop : MonoBehaviour {
 	/// </summary>
 	void ReChooseSkin(int id){
 		for (int i = 0; i < 32; i++) {
-			if(Profile.instance.getPlya(i) == 2 && i != id){
-				Profile.instance.setPlaya(i,1);
+			if(Profile.instance.getSkin(i) == 2 && i != id){
+				Profile.instance.setSkin(i,1);
 			}		
 		}
 	}
 
 	void ReChooseMus(int id){
 		for (int i = 0; i < 6; i++) {
-			if(Profile.instance.getMusisc(i) == 2 && i != id){
+			if(Profile.instance.getMusics(i) == 2 && i != id){
 				Profile.instance.setMusics(i,1);
 			}		
 		}
@@ -226,14 +226,14 @@ public class Shop : MonoBehaviour {
 	public void ChooseMusc(int id){
 		whatbuy = "Music";
 		idforbuy = id;
-		if (Profile.instance.getMusisc (id) == 2) {
+		if (Profile.instance.getMusics (id) == 2) {
 			//chosen
 			table.SetActive (false);
 			oplya.SetActive (true);
 			oplya.GetComponent<Text>().text = "CHOSEN";
 			buy_choose.onClick.RemoveAllListeners ();
 		}
-		if (Profile.instance.getMusisc (id) == 1) {
+		if (Profile.instance.getMusics (id) == 1) {
 			//choose
 			table.SetActive (false);
 			oplya.SetActive (true);
@@ -241,7 +241,7 @@ public class Shop : MonoBehaviour {
 			buy_choose.onClick.RemoveAllListeners ();
 			buy_choose.onClick.AddListener(() => SupaChoose());
 		}
-		if (Profile.instance.getMusisc (id) == 0) {
+		if (Profile.instance.getMusics (id) == 0) {
 			//buy
 			table.SetActive (true);
 			oplya.SetActive (false);
@@ -256,14 +256,14 @@ public class Shop : MonoBehaviour {
 	public void ChooseScin(int id){
 		whatbuy = "Scin";
 		idforbuy = id;
-		if (Profile.instance.getPlya (id) == 2) {
+		if (Profile.instance.getSkin (id) == 2) {
 			//chosen
 			table.SetActive (false);
 			oplya.SetActive (true);
 			oplya.GetComponent<Text>().text = "CHOSEN";
 			buy_choose.onClick.RemoveAllListeners ();
 		}
-		if (Profile.instance.getPlya (id) == 1) {
+		if (Profile.instance.getSkin (id) == 1) {
 			//choose
 			table.SetActive (false);
 			oplya.SetActive (true);
@@ -271,7 +271,7 @@ public class Shop : MonoBehaviour {
 			buy_choose.onClick.RemoveAllListeners ();
 			buy_choose.onClick.AddListener(() => SupaChoose());
 		}
-		if (Profile.instance.getPlya (id) == 0) {
+		if (Profile.instance.getSkin (id) == 0) {
 			//buy
 			table.SetActive (true);
 			oplya.SetActive (false);
@@ -292,7 +292,7 @@ public class Shop : MonoBehaviour {
 	public void SupaChoose(){
 		switch (whatbuy) {
 		case "Scin":
-			Profile.instance.setPlaya(idforbuy,2);
+			Profile.instance.setSkin(idforbuy,2);
 			ReChooseSkin(idforbuy);
 			ChooseScin(idforbuy);
 			character_fields [0].transform.position = chars [CheckChar()].transform.position;
@@ -335,7 +335,7 @@ public class Shop : MonoBehaviour {
 			Menu.instance.Coin.text = Profile.instance.getMoney().ToString();
 			switch (whatbuy) {
 			case "Scin":
-				Profile.instance.setPlaya(idforbuy,1);
+				Profile.instance.setSkin(idforbuy,1);
 				ChooseScin(idforbuy);
 				LANRIDORFlurry2.Instance.pSetEventKeyVal("Character",(idforbuy + 1).ToString());
 				break;

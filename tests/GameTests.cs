@@ -214,6 +214,6 @@ public class GameTests : Play {
 		Program.Start();
 		Assert.Equal("Best score: " + jumper, Text("Bestscore"));
 		Assert.Equal("11", Text("Coin"));
-		Assert.Equal(2, Saved.getPlya(1));
+		Assert.Equal(2, Saved.getSkin(1));
 	}
 }

@@ -41,7 +41,7 @@ public class MenuTests : Play {
 	[Fact]
 	public void FirstStart_chooses_the_first_items_and_a_later_start_applies_the_theme() {
 		Do("wait 0.1");
-		Assert.Equal(new[] { 2, 2, 2 }, new[] { Saved.getPlya(0), Saved.getTheme(0), Saved.getMusisc(0) });
+		Assert.Equal(new[] { 2, 2, 2 }, new[] { Saved.getSkin(0), Saved.getTheme(0), Saved.getMusics(0) });
 		Assert.Contains("audio: play track 0", Printed());
 		Assert.Equal("Best score: 0", Text("Bestscore"));
 		Assert.Equal("0", Text("Coin"));
@@ -75,7 +75,7 @@ public class MenuTests : Play {
 
 	[Fact]
 	public void ShopBrowsing_shows_chosen_choose_or_the_price() {
-		Saved.setPlaya(3, 1);
+		Saved.setSkin(3, 1);
 		Do("call Menu.ShowShop");
 		Assert.Equal("CHOSEN", Text("State"));
 		Do("call Shop.ChooseScin 3");
@@ -97,27 +97,27 @@ public class MenuTests : Play {
 	public void ShopBuying_pays_with_coins_or_offers_ads_on_wifi() {
 		Saved.setMoney(40);
 		Do("call Menu.ShowShop", "call Shop.ChooseScin 3", "press BuyButton");
-		Assert.Equal(1, Saved.getPlya(3));
+		Assert.Equal(1, Saved.getSkin(3));
 		Assert.Equal("10", Text("Coin"));
 		Assert.Contains("analytics: Character {Character: 4}", Printed());
 		Do("call Shop.ChooseScin 4", "press BuyButton");
 		Assert.False(Shown("Ads"));
 		Do("net on", "press BuyButton");
 		Assert.True(Shown("Ads"));
-		Assert.Equal(0, Saved.getPlya(4));
+		Assert.Equal(0, Saved.getSkin(4));
 		Assert.Equal(10, Saved.getMoney());
 	}
 
 	[Fact]
 	public void ShopSelecting_a_skin_a_track_and_a_theme() {
-		Saved.setPlaya(3, 1);
+		Saved.setSkin(3, 1);
 		Saved.setMusics(2, 1);
 		Saved.setThemes(5, 1);
 		Do("call Menu.ShowShop", "call Shop.ChooseScin 3", "press BuyButton");
-		Assert.Equal(new[] { 1, 2 }, new[] { Saved.getPlya(0), Saved.getPlya(3) });
+		Assert.Equal(new[] { 1, 2 }, new[] { Saved.getSkin(0), Saved.getSkin(3) });
 		Assert.Equal("CHOSEN", Text("State"));
 		Do("call Shop.ChooseShops Music", "call Shop.ChooseMusc 2", "press BuyButton");
-		Assert.Equal(2, Saved.getMusisc(2));
+		Assert.Equal(2, Saved.getMusics(2));
 		Assert.Contains("audio: play track 2", Printed());
 		Do("call Shop.ChooseShops Theme", "call Shop.ChooseTheme 5", "press BuyButton");
 		Assert.Equal(1, Saved.getTheme(0));
@@ -129,8 +129,8 @@ public class MenuTests : Play {
 	[Fact]
 	public void FreeGift_gives_a_prize_then_waits_and_an_ad_skips_the_wait() {
 		Do("call Menu.ShowGift", "press GiftButton");
-		int prizes = Saved.getMoney() / 10 + Enumerable.Range(0, 32).Count(i => Saved.getPlya(i) == 1)
-			+ Enumerable.Range(0, 6).Count(i => Saved.getTheme(i) == 1) + Enumerable.Range(0, 6).Count(i => Saved.getMusisc(i) == 1);
+		int prizes = Saved.getMoney() / 10 + Enumerable.Range(0, 32).Count(i => Saved.getSkin(i) == 1)
+			+ Enumerable.Range(0, 6).Count(i => Saved.getTheme(i) == 1) + Enumerable.Range(0, 6).Count(i => Saved.getMusics(i) == 1);
 		Assert.Equal(1, prizes);
 		Do("wait 1.6", "press GiftButton");
 		Assert.Equal("gift waiting", Sprite("Prize"));
@@ -148,7 +148,7 @@ public class MenuTests : Play {
 
 	[Fact]
 	public void Gift_gives_one_prize_however_often_the_panel_opened_and_coins_when_all_is_owned() {
-		for (int i = 0; i < 32; i++) Saved.setPlaya(i, Math.Max(1, Saved.getPlya(i)));
+		for (int i = 0; i < 32; i++) Saved.setSkin(i, Math.Max(1, Saved.getSkin(i)));
 		for (int i = 1; i < 6; i++) {
 			Saved.setThemes(i, 1);
 			Saved.setMusics(i, 1);
