@@ -20,7 +20,7 @@ public class GIFT : MonoBehaviour {
 	public GameObject forMus;
 	public Text forMus_text;
 	public string[] musTexts;
-	int tempId;
+	int prizeId;
 	string whichprize;
 	void Start () {
 		checkAvaliable();
@@ -83,7 +83,7 @@ public class GIFT : MonoBehaviour {
 			}
 		}
 	}
-	public void Mda(){
+	public void ChangeInterfaces(){
 		foreach (Interface item in transform.GetComponentsInChildren<Interface>()) {
 			item.ChangeInterface();
 		}
@@ -105,16 +105,16 @@ public class GIFT : MonoBehaviour {
 			switch(rand)
 			{
 			case 0:
-				tempId = skins[Random.Range (0, skins.Count)];
-				Profile.instance.setSkin(tempId , 1);
+				prizeId = skins[Random.Range (0, skins.Count)];
+				Profile.instance.setSkin(prizeId , 1);
 				break;
 			case 1:
-				tempId = themes[Random.Range (0, themes.Count)];
-				Profile.instance.setThemes(tempId,1);
+				prizeId = themes[Random.Range (0, themes.Count)];
+				Profile.instance.setThemes(prizeId,1);
 				break;
 			case 2:
-				tempId = music[Random.Range (0, music.Count)];
-				Profile.instance.setMusics(tempId,1);
+				prizeId = music[Random.Range (0, music.Count)];
+				Profile.instance.setMusics(prizeId,1);
 				break;
 			case 3:
 				Menu.instance.AddCoin(10);
@@ -133,15 +133,15 @@ public class GIFT : MonoBehaviour {
 		switch(whichprize)
 		{
 		case "skins":
-			GUFT.sprite = skine[tempId];
+			GUFT.sprite = skine[prizeId];
 			break;
 		case "mus":
 			GUFT.gameObject.SetActive(false);
 			forMus.SetActive(true);
-			forMus_text.text = musTexts[tempId];
+			forMus_text.text = musTexts[prizeId];
 			break;
 		case "themes":
-			GUFT.sprite = theme[tempId];
+			GUFT.sprite = theme[prizeId];
 			break;
 		case "money":
 			GUFT.sprite = questigift[2];
@@ -165,12 +165,12 @@ public class GIFT : MonoBehaviour {
 		CheckInternet();
 	}
 	int Randomizer(){
-		List<int> ass = new List<int>();
-		ass.Add(3);
-		if(skins.Count>0)ass.Add(0);
-		if(music.Count>0){ass.Add(2);whichprize = "mus";}
-		if(themes.Count>0){ass.Add(1);whichprize="themes";}
-		int num = ass[Random.Range(0,ass.Count)];
+		List<int> kinds = new List<int>();
+		kinds.Add(3);
+		if(skins.Count>0)kinds.Add(0);
+		if(music.Count>0){kinds.Add(2);whichprize = "mus";}
+		if(themes.Count>0){kinds.Add(1);whichprize="themes";}
+		int num = kinds[Random.Range(0,kinds.Count)];
 		switch(num)
 		{
 		case 0:whichprize="skins";break;

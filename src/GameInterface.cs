@@ -25,7 +25,7 @@ public class GameInterface : MonoBehaviour {
 	float timer;
 
 	public GameObject Player;
-	Movement playa;
+	Movement movement;
 	int clock;
 
 	public int score;
@@ -51,10 +51,10 @@ public class GameInterface : MonoBehaviour {
 		camfollow = GetComponent<Follow>();
 		counter.text = 0.ToString();
 		count_coin.text = Profile.instance.getMoney().ToString();
-		ChageInterfaces();
-		playa = FindObjectOfType<Movement>();
+		ChangeInterfaces();
+		movement = FindObjectOfType<Movement>();
 	}
-	public void ChageInterfaces(){
+	public void ChangeInterfaces(){
 		foreach (Interface item in FindObjectsOfType<Interface>()) {
 			item.ChangeInterface();
 		}
@@ -84,7 +84,7 @@ public class GameInterface : MonoBehaviour {
 			YOUCOOL("PERFECT");
 			camfollow.upspeed+=0.5f;
 			clock+=50;
-			playa.strongjump++;
+			movement.strongjump++;
 		}
 	}
 	public void Fail(){
@@ -95,14 +95,14 @@ public class GameInterface : MonoBehaviour {
 		}
 		else
 		{
-			temp = camfollow.upspeed;
+			savedUpspeed = camfollow.upspeed;
 			camfollow.upspeed = 0;
 			dark.SetActive(true);
 			Continue.SetActive(true);
 			adder.SetActive(true);
 		}
 	}
-	private float temp;
+	private float savedUpspeed;
 	public void ShowFail(){
 		dark.SetActive(true);
 		Failscreen.SetActive(true);
@@ -124,11 +124,11 @@ public class GameInterface : MonoBehaviour {
 	{
 		dark.SetActive(false);
 		Continue.SetActive(false);
-		camfollow.upspeed = temp;
+		camfollow.upspeed = savedUpspeed;
 		Player.transform.position = new Vector3(0,transform.position.y,0);
 		Player.SetActive(true);
-		playa.Restart();
-		playa.UPWARD(15);
+		movement.Restart();
+		movement.UPWARD(15);
 	}
 	IEnumerator boom(){
 		

@@ -29,7 +29,7 @@ public class Menu : MonoBehaviour {
 	public Image virals;
 	public Image shops;
 	public Image gifts;
-		int ourmuslo;
+		int ourmusic;
 	private static Menu _instance;
 	public static Menu instance 
 	{
@@ -46,9 +46,9 @@ public class Menu : MonoBehaviour {
 	}
 	void ChooseMuslo(){
 		for (int i = 0; i<6; i++) {
-			if(Profile.instance.getMusics(i) == 2) ourmuslo = i;
+			if(Profile.instance.getMusics(i) == 2) ourmusic = i;
 		}
-		Music.instance.ChangeMusic(ourmuslo);
+		Music.instance.ChangeMusic(ourmusic);
 	}
 	// Use this for initialization
 	void Start () {
@@ -61,7 +61,7 @@ public class Menu : MonoBehaviour {
 			Profile.instance.setThemes(0,2);
 			Profile.instance.setMusics(0,2);
 			Profile.instance.setFirstStart(1);
-		} else ChageInterfaces();
+		} else ChangeInterfaces();
 		if(GameObject.Find("Musics(Clone)")==null)
 		{
 		Instantiate(Musicalit);
@@ -111,7 +111,7 @@ public class Menu : MonoBehaviour {
 			settings.sprite = normal_settings;
 			setting.SetActive(false);
 			random_gift.SetActive(true);
-			random_gift.GetComponent<GIFT>().Mda();
+			random_gift.GetComponent<GIFT>().ChangeInterfaces();
 			gifts.sprite = activ_gift[theme()];
 			Bestscore.gameObject.SetActive(false);
 		}
@@ -151,7 +151,7 @@ public class Menu : MonoBehaviour {
 			}
 		else {virals.sprite = normal_viral;viral.SetActive(false); Bestscore.gameObject.SetActive(true);}
 	}
-	public void ChageInterfaces(){
+	public void ChangeInterfaces(){
 		foreach (Interface item in FindObjectsOfType<Interface>()) {
 			item.ChangeInterface();
 		}

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Movement : MonoBehaviour {
 
-	Rigidbody2D itsmybody;
+	Rigidbody2D body;
 	Camera cam;
 	float halfscreen;
 	public GameObject POOF;
@@ -15,7 +15,7 @@ public class Movement : MonoBehaviour {
 	void Start(){
 		cam = GameObject.Find ("Main Camera").GetComponent<Camera> ();
 		halfscreen = cam.pixelWidth/2;
-		itsmybody = GetComponent<Rigidbody2D> ();
+		body = GetComponent<Rigidbody2D> ();
 		strongjump = 10f;
 	}
 
@@ -27,7 +27,7 @@ public class Movement : MonoBehaviour {
 				UPWARD (1);
 				// This is read after UPWARD(1) has added its impulse, so the velocity includes
 				// this booster.
-				if (itsmybody.velocity.y > 15){
+				if (body.velocity.y > 15){
 					GameInterface.instance.YOUCOOL("WOW!");
 				}
 				Destroy (coll.gameObject);
@@ -101,11 +101,11 @@ public class Movement : MonoBehaviour {
 	/// Unfreezes rotation and adds spin. The impulse is added only while upward speed is below 20,
 	/// so repeated boosts can't push past that.
 	/// </summary>
-	public void UPWARD(float stong){
-		itsmybody.constraints = RigidbodyConstraints2D.None;
-		itsmybody.AddTorque (0.5f, ForceMode2D.Impulse);
-		if (itsmybody.velocity.y < 20) {
-			itsmybody.AddForce (Vector3.up * stong, ForceMode2D.Impulse);
+	public void UPWARD(float strong){
+		body.constraints = RigidbodyConstraints2D.None;
+		body.AddTorque (0.5f, ForceMode2D.Impulse);
+		if (body.velocity.y < 20) {
+			body.AddForce (Vector3.up * strong, ForceMode2D.Impulse);
 		}
 	}
 
@@ -135,25 +135,25 @@ public class Movement : MonoBehaviour {
 	void LateUpdate () {
 		if (Profile.instance.getTypeInput() == 0) {
 			if (Input.touchCount > 0 && Input.GetTouch (0).position.x > halfscreen) {
-				itsmybody.velocity = itsmybody.velocity + new Vector2 (15f * Time.deltaTime, 0);
+				body.velocity = body.velocity + new Vector2 (15f * Time.deltaTime, 0);
 			}
 			
 			if (Input.touchCount > 0 && Input.GetTouch (0).position.x < halfscreen) {
-				itsmybody.velocity = itsmybody.velocity - new Vector2 (15f * Time.deltaTime, 0);
+				body.velocity = body.velocity - new Vector2 (15f * Time.deltaTime, 0);
 			}
 		} else {
 			if (Input.acceleration.x > 0) {
-				itsmybody.velocity = itsmybody.velocity + new Vector2 (15f * Time.deltaTime, 0);
+				body.velocity = body.velocity + new Vector2 (15f * Time.deltaTime, 0);
 			}
 			
 			if (Input.acceleration.x < 0) {
-				itsmybody.velocity = itsmybody.velocity - new Vector2 (15f * Time.deltaTime, 0);
+				body.velocity = body.velocity - new Vector2 (15f * Time.deltaTime, 0);
 			}
 		}
 		// Rotation is frozen again once the player falls, so the spin from UPWARD only lasts
 		// during the rise.
-		if (itsmybody.velocity.y < 0) {
-			itsmybody.constraints = RigidbodyConstraints2D.FreezeRotation;
+		if (body.velocity.y < 0) {
+			body.constraints = RigidbodyConstraints2D.FreezeRotation;
 		}
 
 

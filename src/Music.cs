@@ -47,10 +47,10 @@ public class Music : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// theme must be a valid index into different_music.
+	/// id must be a valid index into different_music.
 	/// </summary>
-	public void ChangeMusic(int theme){
-		attached.clip = different_music[theme];
+	public void ChangeMusic(int id){
+		attached.clip = different_music[id];
 		attached.Play ();
 	}
 

@@ -6,7 +6,6 @@ using System.Collections;
 /// </summary>
 public class SUPATEXT : MonoBehaviour {
 	public string WHATTEXT;
-	Vector2 yopta;
 
 	void Start () {
 		GetComponent<TextMesh>().text = WHATTEXT;

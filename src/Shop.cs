@@ -40,7 +40,7 @@ public class Shop : MonoBehaviour {
 	/// </summary>
 	void Start(){
 		ChooseShops ("Char");
-		changeplayaspprites ();
+		changeskinsprite ();
 		changethemesprite ();
 		changemusicsprite ();
 
@@ -54,7 +54,7 @@ public class Shop : MonoBehaviour {
 		}
 	}
 
-	void changeplayaspprites(){
+	void changeskinsprite(){
 		foreach (Interface item in Characters.GetComponentsInChildren<Interface> ()) {
 			item.ChangeInterface();
 		}
@@ -312,9 +312,9 @@ public class Shop : MonoBehaviour {
 			ChooseTheme(idforbuy);
 			// Menu and shop sprites depend on theme(), so they are redrawn after the new theme is
 			// stored.
-			Menu.instance.ChageInterfaces();
+			Menu.instance.ChangeInterfaces();
 			Menu.instance.shops.sprite = Menu.instance.activ_shop[theme()];
-			changeplayaspprites ();
+			changeskinsprite ();
 			changemusicsprite ();
 			ChooseShops ("Theme");
 			themes_field [1].SetActive (false);
